@@ -232,7 +232,7 @@ namespace UnityEngine
 		private static void Broadcast(string message)
 		{
 			foreach (MonoBehaviour script in Scripts())
-				if (script.enabled)
+				if (script.enabled && script.started)
 					Call(script, message, null);
 		}
 
