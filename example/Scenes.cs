@@ -167,7 +167,7 @@ public static class Scenes
 		player.AddComponent<Rigidbody2D>();
 		Box(player, 1, 2, false);
 		player.AddComponent<PlayerBehaviour>();
-		player.AddComponent<HealthBar>().health = 6;
+		player.AddComponent<HealthBar>().health = 10;
 		player.AddComponent<Light>();
 		player.AddComponent<PlayerLightController>().onTorch = true;
 		return Engine.MakePrefab(player);

@@ -135,8 +135,9 @@ public class ActTests
 		Play.Act(2);
 		GameController before = Play.Game;
 		HealthBar health = Play.Player.GetComponent<HealthBar>();
-		health.ChangeHealth(-3);
-		health.ChangeHealth(-3);
+		health.ChangeHealth(-5);
+		Assert.False(Play.Player.GetComponent<PlayerBehaviour>().dead);
+		health.ChangeHealth(-5);
 		Assert.True(Play.Player.GetComponent<PlayerBehaviour>().dead);
 		Play.Frames(300);
 		Assert.Equal("GAME OVER", before.titleText.text);

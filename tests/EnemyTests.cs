@@ -11,7 +11,7 @@ public class EnemyTests
 		Vector3 at = outcast.transform.position;
 		Play.Put(Play.Player, at.x, at.y);
 		Play.Frames(2);
-		Assert.Equal(4, Play.Player.GetComponent<HealthBar>().health);
+		Assert.Equal(8, Play.Player.GetComponent<HealthBar>().health);
 		Assert.Equal(OutcastBehavior.State.Stagger, outcast.state);
 		Assert.Equal("OutcastStagger", outcast.audio.lastPlayed.name);
 		Play.Put(Play.Player, at.x - 3, at.y);
@@ -54,11 +54,11 @@ public class EnemyTests
 		Vector3 at = Play.Player.transform.position;
 		GameObject first = (GameObject)Object.Instantiate(hitbox, at, Quaternion.identity);
 		Play.Frames(1);
-		Assert.Equal(4, Play.Player.GetComponent<HealthBar>().health);
+		Assert.Equal(8, Play.Player.GetComponent<HealthBar>().health);
 		Assert.False(first);
 		GameObject second = (GameObject)Object.Instantiate(hitbox, at, Quaternion.identity);
 		Play.Frames(2);
-		Assert.Equal(4, Play.Player.GetComponent<HealthBar>().health);
+		Assert.Equal(8, Play.Player.GetComponent<HealthBar>().health);
 		Assert.True(second);
 		Play.Frames(30);
 		Assert.False(second);
@@ -85,7 +85,7 @@ public class EnemyTests
 		Play.Frames(60);
 		Assert.Equal(WitchBehaviour.State.Idle, witch.state);
 		Assert.InRange(witch.transform.position.x, 39.8f, 40.2f);
-		Assert.Equal(6, Play.Player.GetComponent<HealthBar>().health);
+		Assert.Equal(10, Play.Player.GetComponent<HealthBar>().health);
 	}
 
 	[Fact]
@@ -96,7 +96,7 @@ public class EnemyTests
 		Play.Put(Play.Player, 40, 1.5f);
 		Play.Frames(2);
 		Assert.Equal(WitchBehaviour.State.Attack, witch.state);
-		Assert.Equal(3, Play.Player.GetComponent<HealthBar>().health);
+		Assert.Equal(7, Play.Player.GetComponent<HealthBar>().health);
 	}
 
 	[Fact]

@@ -57,12 +57,12 @@ public class HazardTests
 		HealthBar health = Play.Player.GetComponent<HealthBar>();
 		GameObject first = Spawn(smoke, Play.Player.transform.position);
 		Play.Frames(1);
-		Assert.Equal(5, health.health);
+		Assert.Equal(9, health.health);
 		Assert.False(first);
 		Assert.NotNull(Play.Player.GetComponent<Blinking>());
 		GameObject second = Spawn(smoke, Play.Player.transform.position);
 		Play.Frames(1);
-		Assert.Equal(5, health.health);
+		Assert.Equal(9, health.health);
 		Assert.True(second);
 		GameObject cleared = Spawn(smoke, GameObject.Find("SmokeRemover").transform.position);
 		Play.Frames(1);
