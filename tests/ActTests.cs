@@ -155,6 +155,7 @@ public class ActTests
 		Play.Game.Win();
 		Play.Frames(300);
 		Assert.True(Play.Get<FlickeringLight>("TitleLight").Flickering);
+		Assert.True(Play.Get<Light>("TitleLight").intensity > 0);
 		Assert.NotNull(GameObject.Find("GameTitle").GetComponent<FadeInOut>());
 		Play.Frames(241);
 		Assert.NotNull(GameObject.Find("Credits(Clone)"));
