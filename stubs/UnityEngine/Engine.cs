@@ -32,7 +32,7 @@ namespace UnityEngine
 		internal static bool mouseDown;
 		private static Vector2? pointer;
 		private static readonly Dictionary<int, float> drags = new Dictionary<int, float>();
-		internal static int sliderCount;
+		private static int sliderCount;
 
 		public static int frameCount { get; private set; }
 		public static bool quit { get; internal set; }
@@ -43,7 +43,7 @@ namespace UnityEngine
 		public static IEnumerable<GameObject> Objects { get { return objects.ToArray(); } }
 
 		/// <summary>
-		/// Forgets the scenes, the input and the time, for a new run in the same process.
+		/// Forgets the scenes, the input, the time scale and a quit, for a new run in the same process.
 		/// </summary>
 		public static void Reset()
 		{
