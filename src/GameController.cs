@@ -14,6 +14,8 @@ public class GameController : MonoBehaviour {
 	PlayerBehaviour playerScript;
 	public Vector3 startingPos;
 	public Vector3 spawnPos;
+	// Survives the reload that Restart makes, so the act starts again at the last checkpoint.
+	static Vector3? restartPos;
 	public Vector3 creditsStartPos;
 	public Vector3 creditsEndPos;
 	public GameObject playerObj;
@@ -45,7 +47,8 @@ public class GameController : MonoBehaviour {
 		Time.timeScale = 1f;
 		AudioController.UpdateVolumes();
 		Screen.showCursor = false;
-		spawnPos = startingPos;
+		spawnPos = restartPos ?? startingPos;
+		restartPos = null;
 		Spawn();
 
 		titleImage.AddComponent<FadeInOut>();
@@ -306,6 +309,7 @@ public class GameController : MonoBehaviour {
 			fade.GetComponent<FadeIn>().Init(120f, 120f);
 		}
 		bgmObject.GetComponent<BGMBehavior>().BGMFadeOut(2f);
+		restartPos = spawnPos;
 		timer = 150;
 		
 		state = 4;
