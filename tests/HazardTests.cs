@@ -9,12 +9,15 @@ public class HazardTests
 	}
 
 	[Fact]
-	public void CheckpointSetsSpawnPointAndGoes()
+	public void CheckpointSetsSpawnPointAndGoesAndARestartStartsThere()
 	{
 		Play.Act(1);
 		Play.Walk(60);
 		Assert.Equal((6f, 1.5f), (Play.Game.spawnPos.x, Play.Game.spawnPos.y));
 		Assert.Null(GameObject.Find("Checkpoint"));
+		Play.Game.Restart(false);
+		Play.Frames(152);
+		Assert.Equal((6f, 1.5f), (Play.Player.transform.position.x, Play.Player.transform.position.y));
 	}
 
 	[Fact]
