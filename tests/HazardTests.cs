@@ -119,4 +119,15 @@ public class HazardTests
 		Play.Frames(30);
 		Assert.Equal(y, rock.position.y);
 	}
+
+	[Fact]
+	public void VerticalGravityHoldsWhilePaused()
+	{
+		Play.Act(1);
+		Play.Pause();
+		Transform rock = GameObject.Find("FallingRock").transform;
+		float y = rock.position.y;
+		Play.Frames(30);
+		Assert.Equal(y, rock.position.y);
+	}
 }
