@@ -24,10 +24,10 @@ public class Credits : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Time.deltaTime inside FixedUpdate returns the fixed step, so the scroll speed does not
-	/// depend on frame rate.
+	/// Runs each frame so no key press is missed; Time.deltaTime keeps the scroll speed from
+	/// depending on frame rate.
 	/// </summary>
-	void FixedUpdate() {
+	void Update() {
 		if(ready) {
 			Vector3 pos = transform.position;
 			pos.y += speed * Time.deltaTime;
