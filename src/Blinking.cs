@@ -12,7 +12,7 @@ public class Blinking : MonoBehaviour {
 	public void Initialize(int blink, float duration) {
 		blinks = blink;
 		blinkDuration = duration;
-		(transform.renderer).enabled = !(transform.renderer).enabled;
+		transform.renderer.enabled = !transform.renderer.enabled;
 		StartCoroutine(Blink());
 	}
 	
@@ -20,11 +20,11 @@ public class Blinking : MonoBehaviour {
 		yield return new WaitForSeconds(blinkDuration);
 		if(blinks > 0) {
 			blinks--;
-			(transform.renderer).enabled = !(transform.renderer).enabled;
+			transform.renderer.enabled = !transform.renderer.enabled;
 			StartCoroutine(Blink());
 		}
 		else {
-			(transform.renderer).enabled = true;
+			transform.renderer.enabled = true;
 			Destroy(this);
 		}
 	}
