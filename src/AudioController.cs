@@ -188,7 +188,6 @@ public class AudioController : MonoBehaviour
 	private static float GetDistance(float x1, float y1,
 	                                 float x2, float y2)
 	{
-		float distance = Mathf.Sqrt(Mathf.Pow(x1 - x2, 2) + Mathf.Pow(y1 - y2, 2));
-		return distance;
+		return Mathf.Sqrt(Mathf.Pow(x1 - x2, 2) + Mathf.Pow(y1 - y2, 2));
 	}
 }
