@@ -380,7 +380,7 @@ public class GameController : MonoBehaviour {
 		playerScript = player.GetComponent<PlayerBehaviour>();
 		player.name = "Player";
 
-		AudioController.InitPlayer(player.gameObject);
+		AudioController.InitPlayer(player);
 
 		Camera.main.GetComponent<CameraBehavior>().InitCamera (player);
 		AudioController.Updating = true;
