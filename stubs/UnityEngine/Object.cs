@@ -74,7 +74,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool prefab;
 		public Transform transform { get; private set; }
-		public GameObject gameObject { get { return this; } }
 
 		public GameObject(string name)
 		{
